@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class AudioPack {
+	public string name;
+	public AudioClip clip;
+}
