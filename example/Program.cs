@@ -32,6 +32,8 @@ public static class Program {
 		}
 	}
 
+	static readonly string[] s_Actions = { "send", "show", "press", "release", "move", "turn", "push", "where" };
+
 	static void Act(string[] w) {
 		if(w[0] == "wait") {
 			Host.Step(Math.Max(1, (int)Math.Round(Number(w[1]) / Host.frameStep)));
@@ -41,6 +43,9 @@ public static class Program {
 			Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1]));
 			Host.Step();
 			return;
+		}
+		if(Array.IndexOf(s_Actions, w[0]) < 0) {
+			throw new ArgumentException("unknown action: " + w[0]);
 		}
 		var _go = Find(w[1]);
 		switch(w[0]) {
@@ -61,7 +66,6 @@ public static class Program {
 			case "where":
 				Console.WriteLine(_go.name + " at " + _go.transform.position + ", turned " + _go.transform.eulerAngles);
 				return;
-			default: throw new ArgumentException("unknown action: " + w[0]);
 		}
 		Host.Step();
 	}
