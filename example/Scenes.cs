@@ -12,7 +12,7 @@ public static class Scenes {
 		Host.RegisterScene("MainMenuWEB", MainMenuWEB);
 		Host.RegisterScene("EmptyScene", () => Make("Loader").AddComponent<LoaderScript>());
 		Host.RegisterScene("MainScene", MainScene);
-		Host.RegisterPrefab("Checkpoint", () => Arch(Make("Checkpoint")));
+		Host.RegisterPrefab("Checkpoint", () => Arch(Make("Checkpoint", null, "Arch")));
 		Host.RegisterPrefab("HealShield", () => Make("HealShield"));
 	}
 

@@ -25,6 +25,7 @@ public class PausePanelBH : MonoBehaviour {
 	
 	private void Activate(){
 		Toggle(true);
+		Time.timeScale = 0;
 	}
 	
 	private void BTN_Resume(){
@@ -34,6 +35,7 @@ public class PausePanelBH : MonoBehaviour {
 	}
 	
 	private void BTN_Menu(){
+		Time.timeScale = 1;
 		Application.LoadLevel("MainMenu");
 	}
 }

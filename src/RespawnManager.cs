@@ -62,7 +62,7 @@ public class RespawnManager : MonoBehaviour {
 	}
 
 	void RespawnIt () {
-		
+		StartCoroutine("TiltMonitor");
 	}
 	void OnDestroy () {
 		// The static event holds a reference to this instance, so unsubscribe before it is

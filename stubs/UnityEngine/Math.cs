@@ -99,7 +99,7 @@ namespace UnityEngine {
 
 		static float Degrees(double radians) {
 			float _d = (float)(radians * Mathf.Rad2Deg) % 360;
-			return _d < 0 ? _d + 360 : _d;
+			return _d < 0 ? _d + 360 : Math.Abs(_d);
 		}
 
 		/// <summary>Turns forward to z and up as near to y as it can be.</summary>
