@@ -75,8 +75,10 @@ public static class Scenes {
 		_shake.MGShakeDuration = 0.3f;
 		_shake.MGShakeDelay = 0.05f;
 		_shake.nukeShakeDuration = _shake.scoreShakeDuration = 1f;
-		_shake.artyEndStrength = _shake.nukeStrength = 0.5f;
-		_shake.artyStartStrength = _shake.rocketStrength = _shake.scoreStrength = 0.3f;
+		_shake.nukeStrength = 0.5f;
+		_shake.artyEndStrength = _shake.artyStartStrength = 0.4f;
+		_shake.rocketStrength = 0.3f;
+		_shake.scoreStrength = 0.2f;
 		_shake.MGStrength = 0.1f;
 		var _pressed = new Sprite { name = "pressed" };
 		var _unpressed = new Sprite { name = "unpressed" };

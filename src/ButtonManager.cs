@@ -114,7 +114,7 @@ public class ButtonManager : MonoBehaviour
 		Application.Quit();
 	}
 
-	private void onDestroy()
+	private void OnDestroy()
 	{
 		EventManager.OnPlayClicked -= new EventManager.PlayClicked(PlayClicked);
 		EventManager.OnQuitClicked -= new EventManager.QuitClicked(QuitClicked);

@@ -15,6 +15,7 @@ public class LoadingPanelBH : MonoBehaviour {
 	float f_goal = 0.2f;
 	
 	void Awake(){
+		m_Label = GetComponent<UILabel>();
 		gameObject.SetActive(false);
 	}
 	
