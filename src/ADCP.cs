@@ -185,15 +185,12 @@ public class ADCP : MonoBehaviour {
 		return b_BannerShown;
 	}
 
-	/// <summary>
-	/// The loaded argument is ignored; this always asks for a loaded interstitial.
-	/// </summary>
 	public bool HasInterstitial(bool loaded=true) {
 		if(!b_Active) {
 			return false;
 		}
 		for(int _i=0; _i<a_Ads.Length; _i ++) {
-			if(a_Ads[_i].HasInterstitial()) {
+			if(a_Ads[_i].HasInterstitial(loaded)) {
 				return true;
 			}
 		}

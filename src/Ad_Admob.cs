@@ -26,10 +26,6 @@ public class Ad_Admob : Ad_Base {
 		AdmobAd.Instance().Init(BannerID, InterstitialID);
 	}
 
-	/// <summary>
-	/// Handlers are added on every enable and never removed here, so disabling and enabling
-	/// registers them twice.
-	/// </summary>
 	void OnEnable() {
 		AdmobAdAgent.OnReceiveAd 						+= OnReceiveBanner;
 		AdmobAdAgent.OnFailedToReceiveAd 				+= OnFailedToReceiveBanner;
@@ -38,6 +34,15 @@ public class Ad_Admob : Ad_Base {
 		AdmobAdAgent.OnFailedToReceiveAdInterstitial  	+= OnFailedToReceiveFull;
 		AdmobAdAgent.OnDismissScreenInterstitial		+= OnDismissScreenFull;
 
+	}
+
+	void OnDisable() {
+		AdmobAdAgent.OnReceiveAd 						-= OnReceiveBanner;
+		AdmobAdAgent.OnFailedToReceiveAd 				-= OnFailedToReceiveBanner;
+
+		AdmobAdAgent.OnReceiveAdInterstitial 			-= OnReceiveFull;
+		AdmobAdAgent.OnFailedToReceiveAdInterstitial  	-= OnFailedToReceiveFull;
+		AdmobAdAgent.OnDismissScreenInterstitial		-= OnDismissScreenFull;
 	}
 
 	public override void Load() {

@@ -14,14 +14,15 @@ namespace CYRETIX {
 		public string SqURL = string.Empty;
 		private bool b_GettingSquare;
 
-		/// <summary>
-		/// The handler is subscribed in Awake and never removed.
-		/// </summary>
 		public void Awake() {
 			MoreGamers.OnBannerReceived += OnSquareReceived;
 			l_AdTypes = new List<AdType>();
 			l_AdTypes.Add(AdType.Square);
 			PrepareStatuses();
+		}
+
+		void OnDestroy() {
+			MoreGamers.OnBannerReceived -= OnSquareReceived;
 		}
 
 		void Start () {
