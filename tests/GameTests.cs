@@ -76,6 +76,8 @@ public class GameTests {
 		TimerScript.timeLeft = 10.5f;
 		Host.Step();
 		Assert.True(_text.color.g < 0.5f);
+		Host.Step(10);
+		Assert.True(_text.color.a < 0.5f);
 		TimerScript.timeLeft = 0.5f;
 		Host.Step();
 		Assert.Equal("00:00", _text.text);

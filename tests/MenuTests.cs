@@ -33,10 +33,10 @@ public class MenuTests {
 	[Fact]
 	public void PlayButtonPressesThenLoadsTheGame() {
 		GameTests.Load("MainMenuWEB");
-		Host.MouseDown(new Vector3(250, 180, 0));
+		Host.MouseDown(new Vector3(220, 180, 0));
 		Host.Step();
 		Assert.Equal("pressed", Sprite("PlayButton").sprite.name);
-		Host.MouseUp(new Vector3(250, 180, 0));
+		Host.MouseUp(new Vector3(220, 180, 0));
 		Host.Step();
 		Assert.Equal("EmptyScene", Application.loadedLevelName);
 		Host.Step();

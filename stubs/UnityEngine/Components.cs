@@ -79,29 +79,27 @@ namespace UnityEngine {
 		}
 	}
 
-	/// <summary>isPlaying is true from Play (after its delay) or PlayOneShot until the clip's length has passed.</summary>
+	/// <summary>isPlaying is true from Play (delayed or not) or PlayOneShot until the clip's length has passed.</summary>
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float pitch = 1;
 		public bool mute;
 		public float panLevel = 1;
 		public bool playOnAwake = true;
-		float m_From, m_Until;
+		float m_Until;
 
-		public bool isPlaying { get { return Host.s_Clock >= m_From && Host.s_Clock < m_Until; } }
+		public bool isPlaying { get { return Host.s_Clock < m_Until; } }
 
 		public void Play() {
 			PlayDelayed(0);
 		}
 
 		public void PlayDelayed(float delay) {
-			m_From = Host.s_Clock + delay;
-			m_Until = clip == null ? 0 : m_From + clip.length;
+			m_Until = clip == null ? 0 : Host.s_Clock + delay + clip.length;
 		}
 
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) {
 			if(clip != null) {
-				m_From = Math.Min(m_From, Host.s_Clock);
 				m_Until = Math.Max(m_Until, Host.s_Clock + clip.length);
 			}
 		}
