@@ -64,7 +64,7 @@ public static class Program {
 			case "turn": _go.transform.eulerAngles = Vector(w); break;
 			case "push": _go.GetComponent<Rigidbody>().velocity = Vector(w); break;
 			case "where":
-				Console.WriteLine(_go.name + " at " + _go.transform.position + ", turned " + _go.transform.eulerAngles);
+				Console.WriteLine(_go.name + " at " + _go.transform.position + ", turned " + _go.transform.eulerAngles + ", scale " + _go.transform.localScale);
 				return;
 		}
 		Host.Step();
@@ -92,7 +92,7 @@ public static class Program {
 	static Vector3 Vector(string[] w) { return new Vector3(Number(w[2]), Number(w[3]), Number(w[4])); }
 
 	/// <summary>Where the object's centre is on the screen, seen by the main (orthographic) camera.</summary>
-	static Vector3 ScreenPoint(GameObject go) {
+	public static Vector3 ScreenPoint(GameObject go) {
 		var _cam = Camera.main;
 		var _d = go.transform.position - _cam.transform.position;
 		float _h = _cam.orthographicSize, _w = _h * Screen.width / Screen.height;

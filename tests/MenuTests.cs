@@ -16,15 +16,9 @@ public class MenuTests {
 	}
 
 	static void Click(string press, string release) {
-		var _cam = Camera.main;
-		Func<string, Vector3> _at = _name => {
-			var _d = GameTests.Go(_name).transform.position - _cam.transform.position;
-			float _h = _cam.orthographicSize;
-			return new Vector3((_d.x / (_h * Screen.width / Screen.height) + 1) / 2 * Screen.width, (_d.y / _h + 1) / 2 * Screen.height, 0);
-		};
-		Host.MouseDown(_at(press));
+		Host.MouseDown(Program.ScreenPoint(GameTests.Go(press)));
 		Host.Step();
-		Host.MouseUp(_at(release));
+		Host.MouseUp(Program.ScreenPoint(GameTests.Go(release)));
 		Host.Step();
 	}
 

@@ -207,7 +207,7 @@ namespace UnityEngine {
 
 	public static class Physics {
 		internal static BoxCollider[] Colliders() {
-			return Host.s_Objects.Where(_go => _go.activeInHierarchy).SelectMany(_go => _go.GetComponents<BoxCollider>()).Where(_c => _c.enabled).ToArray();
+			return Host.Live<BoxCollider>().Where(_c => _c.enabled).ToArray();
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) {
@@ -225,7 +225,7 @@ namespace UnityEngine {
 				}
 			}
 			if(ray.direction.x == 0 && ray.direction.z == 0 && ray.direction.y < 0) {
-				foreach(var _t in Host.s_Objects.Where(_go => _go.activeInHierarchy).SelectMany(_go => _go.GetComponents<Terrain>())) {
+				foreach(var _t in Host.Live<Terrain>()) {
 					float _y;
 					if(_t.Height(ray.origin, out _y) && ray.origin.y >= _y && ray.origin.y - _y <= _best) {
 						_best = ray.origin.y - _y;

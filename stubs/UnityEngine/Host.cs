@@ -107,7 +107,7 @@ namespace UnityEngine {
 			Time.s_Time += Time.deltaTime;
 			Mouse();
 			PhysicsStep();
-			var _live = Behaviours().ToArray();
+			var _live = Live<MonoBehaviour>().ToArray();
 			foreach(var _b in _live) {
 				if(!_b.m_Started && Runs(_b)) {
 					_b.m_Started = true;
@@ -128,7 +128,7 @@ namespace UnityEngine {
 				}
 			}
 			GUI.lastTexture = null;
-			foreach(var _b in Behaviours().ToArray()) {
+			foreach(var _b in Live<MonoBehaviour>().ToArray()) {
 				if(_b.m_Started && Runs(_b)) {
 					GUIUtility.s_Angle = 0;
 					Call(_b, "OnGUI");
@@ -145,8 +145,9 @@ namespace UnityEngine {
 			Input.Clear();
 		}
 
-		static IEnumerable<MonoBehaviour> Behaviours() {
-			return s_Objects.Where(_go => _go.activeInHierarchy).SelectMany(_go => _go.m_Components.OfType<MonoBehaviour>());
+		/// <summary>The components of that type on the scene's active objects.</summary>
+		internal static IEnumerable<T> Live<T>() where T : Component {
+			return s_Objects.Where(_go => _go.activeInHierarchy).SelectMany(_go => _go.GetComponents<T>());
 		}
 
 		static bool Runs(MonoBehaviour b) {
@@ -366,7 +367,7 @@ namespace UnityEngine {
 		/// <summary>Moves rigidbodies by their velocity, then sends OnTriggerEnter or OnCollisionEnter
 		/// to both objects when a rigidbody's box starts to overlap another enabled collider.</summary>
 		internal static void PhysicsStep() {
-			var _bodies = s_Objects.Where(_go => _go.activeInHierarchy).SelectMany(_go => _go.GetComponents<Rigidbody>()).ToArray();
+			var _bodies = Live<Rigidbody>().ToArray();
 			foreach(var _rb in _bodies) {
 				_rb.transform.position += _rb.velocity * Time.deltaTime;
 			}
