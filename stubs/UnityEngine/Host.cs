@@ -203,16 +203,22 @@ namespace UnityEngine {
 				Call(c, "Awake");
 			}
 			var _b = c as Behaviour;
-			if(_b != null && _b.m_Enabled && !_b.m_OnEnabled && !c.m_Destroyed && c.m_GameObject.activeInHierarchy) {
-				_b.m_OnEnabled = true;
-				Call(c, "OnEnable");
+			if(_b != null && _b.m_Enabled && !c.m_Destroyed && c.m_GameObject.activeInHierarchy) {
+				Switch(_b, true);
+			}
+		}
+
+		/// <summary>Sends OnEnable or OnDisable when the behaviour's state changes.</summary>
+		internal static void Switch(Behaviour b, bool on) {
+			if(b.m_OnEnabled != on) {
+				b.m_OnEnabled = on;
+				Call(b, on ? "OnEnable" : "OnDisable");
 			}
 		}
 
 		internal static void Deactivate(GameObject go) {
-			foreach(var _b in go.m_Components.OfType<Behaviour>().Where(_b => _b.m_OnEnabled).ToArray()) {
-				_b.m_OnEnabled = false;
-				Call(_b, "OnDisable");
+			foreach(var _b in go.m_Components.OfType<Behaviour>().ToArray()) {
+				Switch(_b, false);
 			}
 			foreach(var _t in go.transform.m_Children.ToArray()) {
 				Deactivate(_t.gameObject);
@@ -245,9 +251,8 @@ namespace UnityEngine {
 
 		static void Retire(Component c) {
 			var _b = c as Behaviour;
-			if(_b != null && _b.m_OnEnabled) {
-				_b.m_OnEnabled = false;
-				Call(c, "OnDisable");
+			if(_b != null) {
+				Switch(_b, false);
 			}
 			if(c.m_Awoken) {
 				Call(c, "OnDestroy");
@@ -371,7 +376,7 @@ namespace UnityEngine {
 			foreach(var _rb in _bodies) {
 				_rb.transform.position += _rb.velocity * Time.deltaTime;
 			}
-			var _colliders = Physics.Colliders().ToArray();
+			var _colliders = Physics.Colliders();
 			var _now = new HashSet<long>();
 			foreach(var _rb in _bodies) {
 				foreach(var _a in _colliders.Where(_c => _c.m_GameObject == _rb.m_GameObject)) {

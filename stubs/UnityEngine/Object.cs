@@ -239,13 +239,11 @@ namespace UnityEngine {
 			get { return m_Enabled; }
 			set {
 				m_Enabled = value;
-				if(value && m_Awoken && !m_OnEnabled && m_GameObject.activeInHierarchy) {
-					m_OnEnabled = true;
-					Host.Call(this, "OnEnable");
+				if(!value) {
+					Host.Switch(this, false);
 				}
-				else if(!value && m_OnEnabled) {
-					m_OnEnabled = false;
-					Host.Call(this, "OnDisable");
+				else if(m_Awoken && m_GameObject.activeInHierarchy) {
+					Host.Switch(this, true);
 				}
 			}
 		}
