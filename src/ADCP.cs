@@ -144,8 +144,11 @@ public class ADCP : MonoBehaviour {
 			if(_canShow == a_Ads.Length) {
 				Log ("Done loading! b_Ready = true!");
 				b_Loading = false;
-				// Index 0 is taken as the banner slot without checking that network has a banner.
-				i_CurrentBannerIdx = 0;
+				// -1 lets the next ToggleBanner pick the first network with a loaded banner; a shown
+				// banner keeps its network, so that it is hidden there.
+				if(!b_BannerShown) {
+					i_CurrentBannerIdx = -1;
+				}
 				b_Ready = true;
 				ToggleBannerPosition(BannerPosition);
 			}
@@ -264,7 +267,7 @@ public class ADCP : MonoBehaviour {
 	/// <summary>
 	/// Hiding first switches off the current network's banner, then with b_AlternateBanners picks
 	/// the first other network with a loaded banner for the next show. Showing with index -1 picks
-	/// the first loaded banner; if none is found the index stays -1 and the array access throws.
+	/// the first loaded banner; if none is found nothing is shown.
 	/// </summary>
 	public void ToggleBanner() {
 		if(b_BannerShown) {
@@ -287,6 +290,9 @@ public class ADCP : MonoBehaviour {
 					}
 				}
 			}
+			if(i_CurrentBannerIdx == -1) {
+				return;
+			}
 			b_BannerShown = true;
 			a_Ads[i_CurrentBannerIdx].ToggleBanner(b_BannerShown);
 		}
@@ -294,14 +300,16 @@ public class ADCP : MonoBehaviour {
 
 	/// <summary>
 	/// Hides a visible banner, then moves to the next network after the current one that has a
-	/// banner, wrapping to the first one from the last slot, and shows again only if it was visible
-	/// and a target was set.
+	/// banner, wrapping to the first one from the last slot, and shows again if it was visible.
 	/// </summary>
 	public void ChangeBanner() {
 		bool _nobnr = false;
 		bool _showing= false;
+		int _idx = i_CurrentBannerIdx;
 		if(b_BannerShown) {
 			ToggleBanner();
+			// Undoes ToggleBanner's alternate step, as the next network is picked below.
+			i_CurrentBannerIdx = _idx;
 			_showing = true;
 		}
 		if(i_CurrentBannerIdx == (a_Ads.Length-1)) {
@@ -314,7 +322,7 @@ public class ADCP : MonoBehaviour {
 			}
 		}
 		if(!_nobnr) {
-			for(int _i=i_CurrentBannerIdx; _i<a_Ads.Length; _i ++) {
+			for(int _i=i_CurrentBannerIdx + 1; _i<a_Ads.Length; _i ++) {
 				if(a_Ads[_i].HasBanner() && _i != i_CurrentBannerIdx) {
 					i_CurrentBannerIdx = _i;
 					_nobnr = true;
@@ -322,7 +330,7 @@ public class ADCP : MonoBehaviour {
 				}
 			}
 		}
-		if(_nobnr && _showing) {
+		if(_showing) {
 			ToggleBanner();
 		}
 	}

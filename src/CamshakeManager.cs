@@ -35,9 +35,9 @@ public class CamshakeManager : MonoBehaviour
 	{
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
-			// Escape ends any shake and restores the camera; the nuke, arty and rocket flags stay
-			// as they were.
+			// Escape ends any shake, clears the nuke, arty and rocket flags and restores the camera.
 			StopAllCoroutines();
+			nuke = arty = rocket = false;
 			Camera.main.orthographicSize = originalCamSize;
 			Camera.main.transform.position = originalCamPos;
 		}
@@ -49,6 +49,7 @@ public class CamshakeManager : MonoBehaviour
 		if (!nuke)
 		{
 			arty = true;
+			rocket = false;
 			// Only one shake runs at a time; starting one cancels the previous, leaving the camera
 			// wherever it was.
 			StopAllCoroutines();
@@ -60,6 +61,7 @@ public class CamshakeManager : MonoBehaviour
 		if (!nuke)
 		{
 			arty = true;
+			rocket = false;
 			StopAllCoroutines();
 			StartCoroutine("ArtyStartShake");
 		}
@@ -85,12 +87,14 @@ public class CamshakeManager : MonoBehaviour
 	public void PlayNukeShake()
 	{
 		nuke = true;
+		arty = rocket = false;
 		StopAllCoroutines();
 		StartCoroutine("NukeShake");
 	}
 	
 	public void PlayScoreShake()
 	{
+		nuke = arty = rocket = false;
 		StopAllCoroutines();
 		StartCoroutine("ScoreShake");
 	}
@@ -168,7 +172,7 @@ public class CamshakeManager : MonoBehaviour
 		var elapsed = 0.0f;
 		while (elapsed < MGShakeDuration)
 		{
-			elapsed += Time.deltaTime;			
+			elapsed += Mathf.Max(Time.deltaTime, MGShakeDelay);			
 			var percentComplete = elapsed / MGShakeDuration;			
 			var damper = 1.0f - Mathf.Clamp(4.0f * percentComplete - 3.0f, 0.0f, 1.0f);
 			var x = Random.value * 2.0f - 1.0f;
@@ -177,8 +181,7 @@ public class CamshakeManager : MonoBehaviour
 			y *= MGStrength * damper;
 			Camera.main.orthographicSize = originalCamSize - (MGStrength * damper);
 			Camera.main.transform.position = new Vector3(x, y, originalCamPos.z);
-			// Waits MGShakeDelay between jolts, but elapsed only grows by one frame's deltaTime,
-			// so it lasts longer than MGShakeDuration.
+			// Waits MGShakeDelay between jolts, so elapsed grows by the delay, or by a frame if longer.
 			yield return new WaitForSeconds(MGShakeDelay);
 		}
 		Camera.main.orthographicSize = originalCamSize;

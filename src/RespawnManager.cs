@@ -32,7 +32,9 @@ public class RespawnManager : MonoBehaviour {
 			resetButton.SetActive(true);
 		}else{
 			if(busted){
-				StartCoroutine("GameOverCR");
+				if(!wastedText.activeSelf){
+					StartCoroutine("GameOverCR");
+				}
 			}else{
 				tilted = false;
 				resetButton.SetActive(false);

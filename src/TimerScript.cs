@@ -36,7 +36,7 @@ public class TimerScript : MonoBehaviour {
 		if(Mathf.Floor(timeLeft - Time.deltaTime) > 0){
 			outOfTimeText.SetActive(false);
 			timeLeft -= Time.deltaTime;
-		}else{
+		}else if(!outOfTimeText.activeSelf){
 			StartCoroutine("TimeOutCR");
 		}
 		

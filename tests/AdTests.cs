@@ -13,8 +13,9 @@ public class Receiver : MonoBehaviour {
 }
 
 public class AdTests {
-	static GameObject AdObject(bool twoBanners = false) {
+	static GameObject AdObject(bool twoBanners = false, bool online = true) {
 		Scenes.Register();
+		Application.internetReachability = online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 		var _go = new GameObject("ADCP");
 		_go.AddComponent<Ad_Admob>();
 		_go.AddComponent<CYRETIX.Ad_MoreGamers>();
@@ -35,7 +36,7 @@ public class AdTests {
 	static SquareAdBH Square { get { return GameTests.Go("SquareAD").GetComponent<SquareAdBH>(); } }
 
 	[Fact]
-	public void LoadAllAdsLoadsEveryNetwork() {
+	public void LoadAllAdsLoadsEveryNetworkAndEndsWhenASquareFails() {
 		AdObject();
 		Assert.True(ADCP.HasInterstitialAd(false));
 		ADCP.LoadAllAds();
@@ -48,6 +49,11 @@ public class AdTests {
 		Assert.Equal("MoreGamers LARGE", ADCP.GetSquareTexture().name);
 		Assert.Equal("moregamers://banner/LARGE", ADCP.GetSquareURL());
 		Assert.Null(ADCP.GetBannerTexture());
+		AdObject(online: false);
+		ADCP.LoadAllAds();
+		Host.Step(3);
+		Assert.True(ADCP.IsReady());
+		Assert.False(ADCP.HasSquareAd());
 	}
 
 	[Fact]
@@ -81,13 +87,15 @@ public class AdTests {
 	}
 
 	[Fact]
-	public void ChangeBannerWithNoOtherNetworkLeavesItHidden() {
+	public void NoLoadedBannerShowsNothingAndChangingToNoOtherNetworkKeepsItShown() {
 		var _adcp = AdObject().GetComponent<ADCP>();
+		_adcp.ToggleBanner();
+		Assert.False(_adcp.IsBannerShown());
 		ADCP.LoadAllAds();
 		Host.Step(3);
 		_adcp.ToggleBanner();
 		_adcp.ChangeBanner();
-		Assert.False(_adcp.IsBannerShown());
+		Assert.True(_adcp.IsBannerShown());
 	}
 
 	[Fact]

@@ -13,6 +13,14 @@ public class GameTests {
 
 	static GameObject Car { get { return GameObject.FindWithTag("Car"); } }
 
+	// One 0.1 s frame, as when the device stalls; returns how many scene transitions it made.
+	static int TransitionsInASlowFrame() {
+		Host.frameStep = 0.1f;
+		string _log = MenuTests.Logged(() => Host.Step());
+		Host.frameStep = 0.02f;
+		return _log.Split("DubaiHiScore").Length - 1;
+	}
+
 	static float Flat(Vector3 a, Vector3 b) { return Vector3.Distance(new Vector3(a.x, 0, a.z), new Vector3(b.x, 0, b.z)); }
 
 	static GameObject PassArch(float bar) {
@@ -84,7 +92,7 @@ public class GameTests {
 		Assert.True(Go("OutOfTimeText").activeSelf);
 		Host.Step(148);
 		Assert.Equal("MainScene", Application.loadedLevelName);
-		Host.Step(3);
+		Assert.Equal(1, TransitionsInASlowFrame());
 		Assert.Equal("MainMenuWEB", Application.loadedLevelName);
 	}
 
@@ -158,7 +166,8 @@ public class GameTests {
 		RespawnManager.busted = true;
 		Host.Step();
 		Assert.True(Go("WastedText").activeSelf);
-		Host.Step(151);
+		Host.Step(148);
+		Assert.Equal(1, TransitionsInASlowFrame());
 		Assert.Equal("MainMenuWEB", Application.loadedLevelName);
 	}
 

@@ -123,6 +123,10 @@ public class MenuTests {
 		Host.Step();
 		Assert.Equal(5, _cam.orthographicSize);
 		Assert.True(_cam.transform.position == new Vector3(0, 0, -10));
+		_expect("PlayArtyEndShake", 4.6f);
+		_expect("PlayScoreShake", 4.8f);
+		Host.Step(20);
+		_expect("PlayRocketShake", 4.7f);
 	}
 
 	[Fact]

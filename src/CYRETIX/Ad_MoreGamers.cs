@@ -16,6 +16,7 @@ namespace CYRETIX {
 
 		public void Awake() {
 			MoreGamers.OnBannerReceived += OnSquareReceived;
+			MoreGamers.OnBannerFailed += OnSquareFail;
 			l_AdTypes = new List<AdType>();
 			l_AdTypes.Add(AdType.Square);
 			PrepareStatuses();
@@ -23,6 +24,7 @@ namespace CYRETIX {
 
 		void OnDestroy() {
 			MoreGamers.OnBannerReceived -= OnSquareReceived;
+			MoreGamers.OnBannerFailed -= OnSquareFail;
 		}
 
 		void Start () {
@@ -49,8 +51,7 @@ namespace CYRETIX {
 		}
 		
 		/// <summary>
-		/// Not subscribed to any event here, so a failed request leaves the status Loading and ADCP
-		/// keeps waiting.
+		/// A failed request marks the square Tried, so ADCP stops waiting for it.
 		/// </summary>
 		void OnSquareFail(System.Object sender, EventArgs args) {
 			ADCP.Log ("OnSquareFail!");
