@@ -323,7 +323,7 @@ public class ADCP : MonoBehaviour {
 		}
 		if(!_nobnr) {
 			for(int _i=i_CurrentBannerIdx + 1; _i<a_Ads.Length; _i ++) {
-				if(a_Ads[_i].HasBanner() && _i != i_CurrentBannerIdx) {
+				if(a_Ads[_i].HasBanner()) {
 					i_CurrentBannerIdx = _i;
 					_nobnr = true;
 					break;

@@ -13,9 +13,13 @@ public class Receiver : MonoBehaviour {
 }
 
 public class AdTests {
-	static GameObject AdObject(bool twoBanners = false, bool online = true) {
+	static void Register(bool online) {
 		Scenes.Register();
 		Application.internetReachability = online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+	}
+
+	static GameObject AdObject(bool twoBanners = false, bool online = true) {
+		Register(online);
 		var _go = new GameObject("ADCP");
 		_go.AddComponent<Ad_Admob>();
 		_go.AddComponent<CYRETIX.Ad_MoreGamers>();
@@ -27,8 +31,7 @@ public class AdTests {
 	}
 
 	static void Menu(bool online = true) {
-		Scenes.Register();
-		Application.internetReachability = online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+		Register(online);
 		Application.LoadLevel("MainMenu");
 		Host.Step(3);
 	}
@@ -187,8 +190,7 @@ public class AdTests {
 
 	[Fact]
 	public void RemovedAdsLoadNothingAndKeepTheSquareHidden() {
-		Scenes.Register();
-		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Register(true);
 		PlayerPrefs.SetInt("AdStatus", 1);
 		Application.LoadLevel("MainMenu");
 		Host.Step(3);
