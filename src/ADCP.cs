@@ -43,9 +43,9 @@ public class ADCP : MonoBehaviour {
 	}
 
 	public static void Activate() {
-		var monoks = adcp.gameObject.GetComponents<MonoBehaviour>();
-		foreach (var monok in monoks) {
-			monok.enabled = true;
+		var _behaviours = adcp.gameObject.GetComponents<MonoBehaviour>();
+		foreach (var _behaviour in _behaviours) {
+			_behaviour.enabled = true;
 		}
 	}
 
@@ -303,7 +303,7 @@ public class ADCP : MonoBehaviour {
 	/// banner, wrapping to the first one from the last slot, and shows again if it was visible.
 	/// </summary>
 	public void ChangeBanner() {
-		bool _nobnr = false;
+		bool _picked = false;
 		bool _showing= false;
 		int _idx = i_CurrentBannerIdx;
 		if(b_BannerShown) {
@@ -313,7 +313,7 @@ public class ADCP : MonoBehaviour {
 			_showing = true;
 		}
 		if(i_CurrentBannerIdx == (a_Ads.Length-1)) {
-			_nobnr = true;
+			_picked = true;
 			for(int _i=0; _i<a_Ads.Length; _i ++) {
 				if(a_Ads[_i].HasBanner()) {
 					i_CurrentBannerIdx = _i;
@@ -321,11 +321,11 @@ public class ADCP : MonoBehaviour {
 				}
 			}
 		}
-		if(!_nobnr) {
+		if(!_picked) {
 			for(int _i=i_CurrentBannerIdx + 1; _i<a_Ads.Length; _i ++) {
 				if(a_Ads[_i].HasBanner()) {
 					i_CurrentBannerIdx = _i;
-					_nobnr = true;
+					_picked = true;
 					break;
 				}
 			}

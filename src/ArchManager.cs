@@ -156,13 +156,13 @@ public class ArchManager : MonoBehaviour
 		subPosition.y = -26;
 
 		Transform[] allTransforms = gameObject.GetComponentsInChildren<Transform>();
-		foreach (Transform childObjects in allTransforms)
+		foreach (Transform child in allTransforms)
 		{
 			// Destroys every child but keeps this object itself, which GetComponentsInChildren
 			// also returns.
-			if (!gameObject.transform.IsChildOf(childObjects))
+			if (!gameObject.transform.IsChildOf(child))
 			{
-				Destroy(childObjects.gameObject);
+				Destroy(child.gameObject);
 			}
 		}
 		foreach (Component c in GetComponents<Collider>())

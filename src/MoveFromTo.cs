@@ -6,7 +6,7 @@ public class MoveFromTo : MonoBehaviour
 	private Vector3 endP;
 	private Vector3 toP;
 	private Vector3 fromP;
-	float i = 0;
+	float progress = 0;
 	public float speed;
 	
 	void Start()
@@ -28,17 +28,17 @@ public class MoveFromTo : MonoBehaviour
 		{
 			toP = endP;
 			fromP = startP;
-			i = 0.0f;
+			progress = 0.0f;
 		}
 		if(gameObject.transform.position == endP)
 		{
 			fromP = endP;
 			toP = startP;
-			i = 0.0f;
+			progress = 0.0f;
 		}
 		// Progress rises by 1/speed per second, so one leg takes speed seconds.
-		i += 0 + (Time.deltaTime/speed);
+		progress += Time.deltaTime/speed;
 		
-		gameObject.transform.position = Vector3.Lerp(fromP, toP, i);
+		gameObject.transform.position = Vector3.Lerp(fromP, toP, progress);
 	}
 }
