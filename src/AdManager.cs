@@ -45,7 +45,6 @@ public class AdManager : MonoBehaviour {
 			return;
 		}
 		b_Wait4ADCP = true;
-		b_Wait4ADCP = true;
 	}
 
 	void Update () {
@@ -55,7 +54,7 @@ public class AdManager : MonoBehaviour {
 			// AdStatus 1 in PlayerPrefs means ads are removed; any other value, including a
 			// missing key, still loads ads.
 			if (PlayerPrefs.GetInt("AdStatus", 0) != 1) {
-				ADCP.Log(("ADCP.IsReady() Loading ads!"));
+				ADCP.Log("ADCP.IsReady() Loading ads!");
 				
 				if(b_NeedInterstitial) {
 					if(!ADCP.HasInterstitialAd()) {

@@ -62,9 +62,7 @@ public class Ad_Admob : Ad_Base {
 	}
 
 	public override void TogglePosition(AdPosition _pos) {
-		bool _top = _pos == AdPosition.Top;
-		AdmobAd.AdLayout _apos = (_top ? AdmobAd.AdLayout.Top : AdmobAd.AdLayout.Bottom);
-		AdmobAd.Instance().RepositionBannerAd(_apos);
+		AdmobAd.Instance().RepositionBannerAd(_pos == AdPosition.Top ? AdmobAd.AdLayout.Top : AdmobAd.AdLayout.Bottom);
 	}
 
 	public override void ToggleBanner(bool _b) {

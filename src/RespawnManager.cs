@@ -52,7 +52,7 @@ public class RespawnManager : MonoBehaviour {
 		// Velocity is cleared first so the car does not carry its speed to the checkpoint.
 		transform.localPosition = ArchManager.checkpointPosition;
 
-		transform.eulerAngles = new Vector3(0,0,0);
+		transform.eulerAngles = Vector3.zero;
 		resetButton.SetActive(false);
 		yield return null;
 	}

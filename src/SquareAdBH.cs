@@ -69,18 +69,12 @@ public class SquareAdBH : MonoBehaviour {
 			AD.mainTexture = tImage;
 		}
 		
-		Vector3 v3 = AD.transform.localPosition;
-		v3.z += 2f;
-		
 		// The BG is 10% larger than the AD, e.g. 200x100 gives 220x110, with fractions truncated.
-		float fw = (float)AD.width * 1.10f;
-		float fh = (float)AD.height * 1.10f;
-		
-		BG.width = (int)fw;
-		BG.height = (int)fh;
+		BG.width = (int)(AD.width * 1.10f);
+		BG.height = (int)(AD.height * 1.10f);
 		
 		// The click area matches the AD only, not the larger BG.
-		GetComponent<BoxCollider>().size = new Vector3( (float)AD.width, (float)AD.height, 1f );
+		GetComponent<BoxCollider>().size = new Vector3( AD.width, AD.height, 1f );
 		
 		b_Setup = true;
 		

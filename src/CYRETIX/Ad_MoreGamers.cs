@@ -43,7 +43,7 @@ namespace CYRETIX {
 			Singleton<MoreGamers>.Instance.banner(BannerSize.LARGE);
 		}
 		
-		void OnSquareReceived(object sender, MG.Events.EventBannerArgs args) {
+		void OnSquareReceived(object sender, EventBannerArgs args) {
 			ADCP.Log ("OnSquareReceived - args.ClickURL: " + args.ClickURL);
 			SqTexture = args.Image;
 			SqURL = args.ClickURL;
@@ -53,7 +53,7 @@ namespace CYRETIX {
 		/// <summary>
 		/// A failed request marks the square Tried, so ADCP stops waiting for it.
 		/// </summary>
-		void OnSquareFail(System.Object sender, EventArgs args) {
+		void OnSquareFail(object sender, EventArgs args) {
 			ADCP.Log ("OnSquareFail!");
 			SetAdStatus(AdType.Square, AdStatus.Tried);
 		}
