@@ -39,10 +39,6 @@ public class FinishTransition : MonoBehaviour {
 		
 	}
 
-	/// <summary>
-	/// Does the transition to.
-	/// </summary>
-	/// <param name="_str">_str.</param>
 	public static void DoTransitionTo(string _str){
 
 		// The score is saved before the scene changes.

@@ -3,9 +3,6 @@ using UnityEngine;
 public class HiScoreLabel : MonoBehaviour {
 
 	
-	/// <summary>
-	/// Awake this instance.
-	/// </summary>
 	void Awake () {
 		
 		// Stays hidden until some score has been saved under this key.

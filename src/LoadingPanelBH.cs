@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class LoadingPanelBH : MonoBehaviour {
 
-	/// <summary>
-	/// The m_ label.
-	/// </summary>
 	UILabel m_Label;
 	int dotcounter = 0;
 	float f_elapsed = 0f;

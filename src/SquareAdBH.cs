@@ -19,9 +19,6 @@ public class SquareAdBH : MonoBehaviour {
 	/// </summary>
 	public UITexture AD;
 	
-	/// <summary>
-	/// The PI.
-	/// </summary>
 	Rect PI;
 	
 	protected virtual void Awake(){
@@ -43,9 +40,6 @@ public class SquareAdBH : MonoBehaviour {
 		SetDefault();
 	}
 	
-	/// <summary>
-	/// Sets the default.
-	/// </summary>
 	public void SetDefault(){
 
 
@@ -54,11 +48,6 @@ public class SquareAdBH : MonoBehaviour {
 		this.Setup(t_DefaultImage, MoreGamesBTN.sURL);
 	}
 	
-	/// <summary>
-	/// Setup the specified t2d and url.
-	/// </summary>
-	/// <param name="t2d">T2d.</param>
-	/// <param name="url">URL.</param>
 	public virtual void Setup(Texture2D t2d, string url){
 		
 		tImage = t2d;
@@ -80,26 +69,16 @@ public class SquareAdBH : MonoBehaviour {
 		
 	}
 	
-	/// <summary>
-	/// Raises the click event.
-	/// </summary>
 	void OnClick(){
 		AdClick();
 	}
 	
-	/// <summary>
-	/// Ads the click.
-	/// </summary>
 	protected virtual void AdClick(){
 		St.Log("Ad clicked!");
 		
 		Application.OpenURL(sURL);
 	}
 	
-	/// <summary>
-	/// Toggle the specified b.
-	/// </summary>
-	/// <param name="b">If set to <c>true</c> b.</param>
 	public virtual void Toggle(bool b){
 		
 		// An AdStatus of 1 keeps the ad hidden whatever is requested.
