@@ -303,7 +303,7 @@ public class ADCP : MonoBehaviour {
 	/// banner, wrapping to the first one from the last slot, and shows again if it was visible.
 	/// </summary>
 	public void ChangeBanner() {
-		bool _picked = false;
+		bool _wrapped = false;
 		bool _showing= false;
 		int _idx = i_CurrentBannerIdx;
 		if(b_BannerShown) {
@@ -313,7 +313,7 @@ public class ADCP : MonoBehaviour {
 			_showing = true;
 		}
 		if(i_CurrentBannerIdx == (a_Ads.Length-1)) {
-			_picked = true;
+			_wrapped = true;
 			for(int _i=0; _i<a_Ads.Length; _i ++) {
 				if(a_Ads[_i].HasBanner()) {
 					i_CurrentBannerIdx = _i;
@@ -321,11 +321,10 @@ public class ADCP : MonoBehaviour {
 				}
 			}
 		}
-		if(!_picked) {
+		if(!_wrapped) {
 			for(int _i=i_CurrentBannerIdx + 1; _i<a_Ads.Length; _i ++) {
 				if(a_Ads[_i].HasBanner()) {
 					i_CurrentBannerIdx = _i;
-					_picked = true;
 					break;
 				}
 			}
