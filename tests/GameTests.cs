@@ -15,9 +15,10 @@ public class GameTests {
 
 	// One 0.1 s frame, as when the device stalls; returns how many scene transitions it made.
 	static int TransitionsInASlowFrame() {
+		float _step = Host.frameStep;
 		Host.frameStep = 0.1f;
 		string _log = MenuTests.Logged(() => Host.Step());
-		Host.frameStep = 0.02f;
+		Host.frameStep = _step;
 		return _log.Split("DubaiHiScore").Length - 1;
 	}
 
